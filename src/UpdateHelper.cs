@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Configuration;
 using System.Threading;
 using System.Net;
 using System.IO;
@@ -44,7 +45,7 @@ namespace PacketKeysGenerator
     public class UpdateHelper
     {
         private string m_NowVersion;        // 当前程序的版本
-        private static string m_UpdateXML = "http://update.sample-site.example/packetkeysgenerator/update.xml";     // 指定更新服务器上描述文件xml的地址
+        private static string m_UpdateXML = ConfigurationManager.AppSettings["UpdateXML"];     // 指定更新服务器上描述文件xml的地址
 
         private int m_SleepBeforeCheckUpdate;       // 检查更新等待时间
         private Thread m_CheckUpdateThread;         // 检查更新线程
