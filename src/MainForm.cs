@@ -26,6 +26,7 @@ namespace PacketKeysGenerator
             }
         }
 
+        // 以属于主窗口的非模态窗口打开：在 Mono 下从模态循环里调用 Application.Restart 会留下没有窗口的旧进程
         private void ShowUpdateForm() {
             UpdateForm updateForm = new UpdateForm();
             updateForm.UpdateHelper = this.m_UpdateHelper;
