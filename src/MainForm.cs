@@ -15,7 +15,7 @@ namespace PacketKeysGenerator
             // 启动时检查更新
             FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(Application.ExecutablePath);
             this.m_UpdateHelper = new UpdateHelper(versionInfo.FileVersion, 1000);
-            this.m_UpdateHelper.CheckUpdateCompleted += new UpdateHelper.CheckUpdateCompletedEventerHandler(this.m_UpdateHelper_CheckUpdateCompleted);
+            this.m_UpdateHelper.CheckUpdateCompleted += new UpdateHelper.CheckUpdateCompletedEventHandler(this.m_UpdateHelper_CheckUpdateCompleted);
             this.m_UpdateHelper.CheckUpdate();
         }
 

@@ -54,8 +54,8 @@ namespace PacketKeysGenerator
         private string m_LastDate;                  // 最新版本更新日期
         private string m_LastVersionDescription;    // 最新版本更新内容
         private ArrayList m_FileList = new ArrayList();         // 最新版本文件
-        public delegate void CheckUpdateCompletedEventerHandler(Object sender, bool bHasNewVersion);
-        public event CheckUpdateCompletedEventerHandler CheckUpdateCompleted;
+        public delegate void CheckUpdateCompletedEventHandler(Object sender, bool bHasNewVersion);
+        public event CheckUpdateCompletedEventHandler CheckUpdateCompleted;
 
         public string UpdateXMLContent
         {
