@@ -104,9 +104,9 @@ namespace PacketKeysGenerator
                 this.m_FileList.Clear();
                 this.ParseUpdateXML();
 
-                Version ver1 = new Version(m_NowVersion);
-                Version ver2 = new Version(m_LastVersion);
-                if (ver1 < ver2)
+                Version nowVersion = new Version(m_NowVersion);
+                Version lastVersion = new Version(m_LastVersion);
+                if (nowVersion < lastVersion)
                 {
                     bNewVersion = true;
                 }
@@ -159,26 +159,26 @@ namespace PacketKeysGenerator
                 return;
             }
 
-            foreach (XmlNode __node in files) {
+            foreach (XmlNode fileNode in files) {
                 UpdateFile file = new UpdateFile();
                 
-                node = __node.SelectSingleNode("FilePath");
+                node = fileNode.SelectSingleNode("FilePath");
                 file.FilePath = node.InnerText;
                 string startupPath = System.Windows.Forms.Application.StartupPath;
                 if (!IsPathInside(startupPath, file.FilePath) || !IsPathInside(Path.Combine(startupPath, "Update"), file.FilePath)) {
                     throw new InvalidDataException("FilePath: " + file.FilePath);
                 }
 
-                node = __node.SelectSingleNode("Version");
+                node = fileNode.SelectSingleNode("Version");
                 file.Version = node.InnerText;
 
-                node = __node.SelectSingleNode("Size");
+                node = fileNode.SelectSingleNode("Size");
                 file.Size = Convert.ToInt64(node.InnerText);
 
-                node = __node.SelectSingleNode("DownloadUrl");
+                node = fileNode.SelectSingleNode("DownloadUrl");
                 file.DownloadUrl = node.InnerText;
 
-                node = __node.SelectSingleNode("MD5");
+                node = fileNode.SelectSingleNode("MD5");
                 file.MD5 = node.InnerText;
 
                 this.m_FileList.Add(file);
