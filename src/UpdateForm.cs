@@ -169,8 +169,7 @@ namespace PacketKeysGenerator
         }
 
         protected override void DefWndProc(ref Message m) {
-            int Mes = m.Msg;
-            if (Mes == WM_STOPDONE) {
+            if (m.Msg == WM_STOPDONE) {
                 Update_DownloadFiles();         // 重新下载文件
                 return;
             }
